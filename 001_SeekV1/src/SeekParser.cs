@@ -91,7 +91,7 @@ namespace SeekV1
         }
         public static bool IsEndOfSearch(string text)
         {
-            return false;
+            return !string.IsNullOrWhiteSpace(Get(text,endofSearchPattern));
         }
     }
 }
