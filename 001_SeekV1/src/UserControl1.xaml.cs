@@ -39,7 +39,7 @@ namespace SeekV1
 
         private void NavigateTo(string nameValues,int pageNumber)
         {
-            string pageString =string.Concat("page=", pageNumber + 1, "&");
+            string pageString =string.Concat("page=", pageNumber, "&");
             string url;
             if (pageNumber > 1)
             {
@@ -74,7 +74,7 @@ namespace SeekV1
                 
                 _allPageList.AddRange(parseList);
 
-                if (_currentPage < _pageLimit)
+                if (_currentPage <= _pageLimit)
                 {
                     Display(_allPageList);
                     NavigateTo(_nameValues, _currentPage);
