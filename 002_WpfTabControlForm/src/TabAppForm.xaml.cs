@@ -210,9 +210,9 @@ namespace WpfTabControlForm
         /// <returns>ユーザーコントロール</returns>
         public UserControl ActiveTabItemUserControl()
         {
-            // This assumes a tab is selected and that its content is a TabAppFormChild.
+            // This returns null when no tab is selected.
             var tabItem = TabControl1.SelectedContent as TabAppFormChild;
-            return tabItem.UserControl1;
+            return tabItem?.UserControl1;
         }
         /// <summary>
         /// アクティベートされているタブアイテムの
@@ -223,10 +223,10 @@ namespace WpfTabControlForm
             get
             {
                 var tabitem = TabControl1.SelectedItem as _.CloseableTabItem;
-                var tb = tabitem.Header as TextBlock;
+                var tb = tabitem?.Header as TextBlock;
                 // This returns the header text, which may be the shortened form rather than the
-                // full title.
-                return tb.Text;
+                // full title, or null when no tab is selected.
+                return tb?.Text;
             }
             set
             {
@@ -237,7 +237,8 @@ namespace WpfTabControlForm
                 tb.TextTrimming = TextTrimming.CharacterEllipsis;
                 tb.TextWrapping = TextWrapping.NoWrap;
                 var tabitem = TabControl1.SelectedItem as _.CloseableTabItem;
-                tabitem.Header = tb;
+                if (tabitem != null)
+                    tabitem.Header = tb;
 
             }
         }
