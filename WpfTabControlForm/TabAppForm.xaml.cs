@@ -1,6 +1,6 @@
 namespace WpfTabControlForm
 {
-    using _ = WpfTabControlForm.Class.VisualElement;
+    using WpfTabControlForm.Class.VisualElement;
     using System; using System.Collections.Generic;
     using System.Linq;
     using System.Windows; using System.Windows.Controls; using System.Windows.Documents;
@@ -55,7 +55,7 @@ namespace WpfTabControlForm
            
             // Close-button clicks bubble up from any CloseableTabItem inside this control, so one
             // handler here serves every tab.
-            AddHandler(_.CloseableTabItem.CloseTabEvent, new RoutedEventHandler(CloseTab));
+            AddHandler(CloseableTabItem.CloseTabEvent, new RoutedEventHandler(CloseTab));
 
         }
 
@@ -146,7 +146,7 @@ namespace WpfTabControlForm
                     {
                         // The foreach cast assumes every item in TabControl1 is a
                         // CloseableTabItem.
-                        foreach (_.CloseableTabItem item in this.TabControl1.Items)
+                        foreach (CloseableTabItem item in this.TabControl1.Items)
                         {
                             var tabAppChild = item.Content as TabAppFormChild;
                             // This compares against TitleLabel, which holds the full title. The
@@ -168,7 +168,7 @@ namespace WpfTabControlForm
                     if (str == null) _tabItemRegisterList.Add(userControl.GetType().Name);
                     else
                     {
-                        foreach (_.CloseableTabItem item in this.TabControl1.Items)
+                        foreach (CloseableTabItem item in this.TabControl1.Items)
                         {
                             var tabAppChild = item.Content as TabAppFormChild;
                             // Only the simple type name is compared, so types with the same name
@@ -186,7 +186,7 @@ namespace WpfTabControlForm
             var tabC = new TabAppFormChild();
            tabC.UserControl1.Content = userControl;
            tabC.TitleLabel.Content = tabName;
-            var item1 = new _.CloseableTabItem();
+            var item1 = new CloseableTabItem();
             item1.CloseButtonVisibility = closeButtonVisibility;
             TextBlock tb = new TextBlock();
             // Titles longer than 25 characters are cut. For example, a 30-character title shows
@@ -222,7 +222,7 @@ namespace WpfTabControlForm
         {
             get
             {
-                var tabitem = TabControl1.SelectedItem as _.CloseableTabItem;
+                var tabitem = TabControl1.SelectedItem as CloseableTabItem;
                 var tb = tabitem?.Header as TextBlock;
                 // This returns the header text, which may be the shortened form rather than the
                 // full title, or null when no tab is selected.
@@ -236,7 +236,7 @@ namespace WpfTabControlForm
                 tb.Text = value.Length > 25 ? value.Substring(0, 25) + ".." : value;
                 tb.TextTrimming = TextTrimming.CharacterEllipsis;
                 tb.TextWrapping = TextWrapping.NoWrap;
-                var tabitem = TabControl1.SelectedItem as _.CloseableTabItem;
+                var tabitem = TabControl1.SelectedItem as CloseableTabItem;
                 if (tabitem != null)
                     tabitem.Header = tb;
 
@@ -249,7 +249,7 @@ namespace WpfTabControlForm
         public void CloseActiveTabItem()
         {
 
-            var tabitem = TabControl1.SelectedItem as _.CloseableTabItem;
+            var tabitem = TabControl1.SelectedItem as CloseableTabItem;
 
             if (tabitem != null)
             {
