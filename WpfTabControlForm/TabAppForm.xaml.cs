@@ -183,26 +183,26 @@ namespace WpfTabControlForm
                 }
 
             }
-            var tabC = new TabAppFormChild();
-           tabC.UserControl1.Content = userControl;
-           tabC.TitleLabel.Content = tabName;
-            var item1 = new CloseableTabItem();
-            item1.CloseButtonVisibility = closeButtonVisibility;
+            var tabChild = new TabAppFormChild();
+            tabChild.UserControl1.Content = userControl;
+            tabChild.TitleLabel.Content = tabName;
+            var tabItem = new CloseableTabItem();
+            tabItem.CloseButtonVisibility = closeButtonVisibility;
             TextBlock tb = new TextBlock();
             // Titles longer than 25 characters are cut. For example, a 30-character title shows
             // its first 25 characters plus "..", which is 27 characters.
             tb.Text = tabName.Length > 25 ? tabName.Substring(0, 25) + ".." : tabName;
             tb.TextTrimming = TextTrimming.CharacterEllipsis;
             tb.TextWrapping = TextWrapping.NoWrap;
-            item1.Header = tb;
-            item1.Content = tabC;
+            tabItem.Header = tb;
+            tabItem.Content = tabChild;
             if (apendThisTabItem)
-                this.TabControl1.Items.Add(item1);
+                this.TabControl1.Items.Add(tabItem);
             else
-                this.TabControl1.Items.Insert(0, item1);
+                this.TabControl1.Items.Insert(0, tabItem);
 
             // The new tab always becomes the selected tab.
-            item1.IsSelected = true;
+            tabItem.IsSelected = true;
         }
         /// <summary>
         /// アクティベートされているタブアイテムのユーザーコントロールを取得。
@@ -211,8 +211,8 @@ namespace WpfTabControlForm
         public UserControl ActiveTabItemUserControl()
         {
             // This returns null when no tab is selected.
-            var tabItem = TabControl1.SelectedContent as TabAppFormChild;
-            return tabItem?.UserControl1;
+            var tabAppChild = TabControl1.SelectedContent as TabAppFormChild;
+            return tabAppChild?.UserControl1;
         }
         /// <summary>
         /// アクティベートされているタブアイテムの
