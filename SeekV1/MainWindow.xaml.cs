@@ -41,8 +41,8 @@ namespace SeekV1
         /// <summary>
         /// The lists are filled here, before the top-level boxes get a selection. Setting
         /// ClassificationComboBox or LocationComboBox.SelectedIndex can raise SelectionChanged, and
-        /// that handler indexes these lists. So the lists must be complete before lines 201 and 250
-        /// run.
+        /// that handler indexes these lists. So each list must be complete before its top-level
+        /// index is set below.
         /// </summary>
         private void MainWindow_OnInitialized(object sender, System.EventArgs e)
         {
